@@ -152,7 +152,7 @@ public static class Level {
 		GameObject player = Make("player", 0f, 2f, 1f, 4f, false);
 		player.GetComponent<BoxCollider2D>().enabled = false;
 		player.AddComponent<CircleCollider2D>().enabled = false;
-		Body(player, 100f).isKinematic = true;
+		Body(player, 80f).isKinematic = true;
 		player.AddComponent<ConstantForce2D>();
 		player.AddComponent<Animator>();
 		player.AddComponent<AudioSource>();
@@ -165,7 +165,7 @@ public static class Level {
 		characterController c = Script<characterController>(player);
 		c.num_scene = 1;
 		c.speed = 1f;
-		c.jumpForce = 90000f;
+		c.jumpForce = 72000f;
 		c.groundCheck = feet.transform;
 		c.whatIsGround = 1 << 8;
 		c.camera1 = camera1;
@@ -195,20 +195,20 @@ public static class Level {
 		d.don = player;
 		d.x = new Vector3(23f, 2f, 0f);
 		door.GetComponent<SpriteRenderer>().sprite = d.dver1;
-		Make("enemy", 30f, 1f, 1f, 2f, false).AddComponent<enemy>();
-		Make("enemyRun", 40f, 1f, 1f, 2f, false).AddComponent<enemyRun>();
-		Make("enemyJump", 50f, 1f, 1f, 2f, false);
+		Make("enemy", 35f, 1f, 1f, 2f, false).AddComponent<enemy>();
+		Make("enemyRun", 50f, 1f, 1f, 2f, false).AddComponent<enemyRun>();
+		Make("enemyJump", 65f, 1f, 1f, 2f, false);
 		foreach (GameObject foe in Engine.objects.Where(o => o.name.StartsWith("enemy"))) {
 			Body(foe, 10f);
 		}
-		Make("Bird_Flight", 58f, 6f, 1f, 1f, true);
-		Make("spric", 64f, 6f, 1f, 1f, true);
-		Make("jump1", 72f, 0.5f, 1f, 1f, true);
-		Make("jump", 100f, 0.5f, 1f, 1f, true);
-		Make("endLevel", 125f, 2f, 1f, 4f, true);
+		Make("Bird_Flight", 78f, 6f, 1f, 1f, true);
+		Make("spric", 88f, 6f, 1f, 1f, true);
+		Make("jump1", 98f, 0.5f, 1f, 1f, true);
+		Make("jump", 130f, 0.5f, 1f, 1f, true);
+		Make("endLevel", 160f, 2f, 1f, 4f, true);
 		Make("saw", -6f, 0.5f, 1f, 1f, true);
-		Make("dead", -14f, 0.5f, 1f, 1f, true);
-		Make("dieCollider", -22f, 0.5f, 1f, 1f, true);
+		Make("dead", -16f, 0.5f, 1f, 1f, true);
+		Make("dieCollider", -28f, 0.5f, 1f, 1f, true);
 
 		GameObject smoke = Make("smoke", 0f, 50f, 2f, 2f, true);
 		smoke.AddComponent<Animator>();

@@ -93,8 +93,8 @@ public class characterController : MonoBehaviour {
 	void Start () {
 		audioSource = GetComponent<AudioSource>();
 		Finish.SetActive(false);
-		// Countdown for the letter banner hold; AUEtxt_transform subtracts 1 per frame, so 0.8
-		// expires on the first frame the third letter is in place.
+		// Countdown in seconds for the letter banner hold once the third letter is in place;
+		// AUEtxt_transform counts it down by Time.deltaTime.
 		time_aue = 0.8f;
 		A.transform.position = new Vector3(20f, 0f, -2f);
 		U.transform.position = new Vector3(20f, 0f, -2f);
@@ -595,7 +595,7 @@ public class characterController : MonoBehaviour {
 		}
 		E_fl = E.transform.position.x == transform.position.x + 10f;
 		if (E_fl) {
-			time_aue--;
+			time_aue -= Time.deltaTime;
 		}
 		if (E_fl) {
 			if (E.transform.position.x == transform.position.x + 10f && time_aue <= 0f) {
@@ -613,8 +613,7 @@ public class characterController : MonoBehaviour {
 		if (!U_fl) {
 			if (U.transform.position.x == R_target.x) {
 				E_fl = false;
-				// Moves E starting from U's position toward R_target.
-				E.transform.position = Vector3.MoveTowards(U.transform.position, R_target, speed);
+				E.transform.position = Vector3.MoveTowards(E.transform.position, R_target, speed);
 				time_aue = 0.8f;
 			}
 		}

@@ -8,9 +8,9 @@ public class newcam : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        // target is checked but nothing follows it yet.
         if (target)
         {
+            transform.position = Vector3.SmoothDamp(transform.position, new Vector3(target.position.x, target.position.y, transform.position.z), ref velocity, dampTime);
         }
 	}
 }
