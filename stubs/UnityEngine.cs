@@ -78,7 +78,7 @@ namespace UnityEngine {
 
 	// The example sets, for each frame, the axes and the keys and buttons held.
 	public static class Input {
-		public static Dictionary<string, float> axes = new Dictionary<string, float>();
+		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static HashSet<string> held = new HashSet<string>(), before = new HashSet<string>();
 
 		public static void Set (float horizontal, float vertical, IEnumerable<string> keys) {
