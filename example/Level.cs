@@ -94,9 +94,8 @@ public static class Level {
 	}
 
 	static GameObject Make (string name, float x, float y, float width, float height, bool trigger) {
-		GameObject o = new GameObject(name);
+		GameObject o = Shape(name);
 		o.transform.position = new Vector3(x, y, 0f);
-		o.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
 		BoxCollider2D box = o.AddComponent<BoxCollider2D>();
 		box.size = new Vector2(width, height);
 		box.isTrigger = trigger;

@@ -98,14 +98,13 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		const string file = "PlayerPrefs.txt";
 
-		static IEnumerable<string> Lines (string key) =>
-			(File.Exists(file) ? File.ReadAllLines(file) : new string[0]).Where(line => line.StartsWith(key + "="));
+		static string[] Lines () => File.Exists(file) ? File.ReadAllLines(file) : new string[0];
 
-		public static int GetInt (string key) => Lines(key).Select(line => int.Parse(line.Substring(key.Length + 1))).FirstOrDefault();
+		public static int GetInt (string key) =>
+			Lines().Where(line => line.StartsWith(key + "=")).Select(line => int.Parse(line.Substring(key.Length + 1))).FirstOrDefault();
 
 		public static void SetInt (string key, int value) {
-			string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
-			File.WriteAllLines(file, lines.Except(Lines(key)).Append(key + "=" + value));
+			File.WriteAllLines(file, Lines().Where(line => !line.StartsWith(key + "=")).Append(key + "=" + value));
 		}
 	}
 
