@@ -10,12 +10,16 @@ public class Move : MonoBehaviour
         rb = GetComponent<Rigidbody2D>();
 	}
 
+    void FixedUpdate()
+    {
+        moveX = Input.GetAxis("Horizontal");
+        // One sideways step a physics step, scaled by its deltaTime, so a speed of 5 moves about 5
+        // units per second at full axis whatever the frame rate.
+        rb.MovePosition(rb.position + Vector2.right * moveX * speed * Time.deltaTime);
+    }
+
     void Update()
     {  
-        moveX = Input.GetAxis("Horizontal");
-        // Sideways step scales with deltaTime, so a speed of 5 moves about 5 units per second at
-        // full axis.
-        rb.MovePosition(rb.position + Vector2.right * moveX * speed * Time.deltaTime);
         if (Input.GetKeyDown(KeyCode.Space)) 
         {
             // One fixed upward push per press, with no ground check.
