@@ -19,8 +19,8 @@ public class dver : MonoBehaviour {
 
 	void Update () {
 		if (open == true) {
-			if(Mathf.Abs(transform.position.y - don.GetComponent<Transform>().transform.position.y) < 1.5f){
-				if(Mathf.Abs(transform.position.x - don.GetComponent<Transform>().transform.position.x) < 4f){
+			if(Mathf.Abs(transform.position.y - don.transform.position.y) < 1.5f){
+				if(Mathf.Abs(transform.position.x - don.transform.position.x) < 4f){
 					GetComponent<SpriteRenderer>().sprite = dver2;
 				}
 			}
