@@ -105,8 +105,8 @@ public class characterController : MonoBehaviour {
 		cf = GetComponent<ConstantForce2D>();
 		anim = GetComponent<Animator>();
 		CC = GetComponent<CircleCollider2D>();
-		ImgHG.GetComponent<SpriteRenderer>();
-		ImgAueG.GetComponent<SpriteRenderer>();
+		ImgH = ImgHG.GetComponent<SpriteRenderer>();
+		ImgAue = ImgAueG.GetComponent<SpriteRenderer>();
 		cy = camera1.transform.position.x;
 		heart = 3;
 	}
