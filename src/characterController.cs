@@ -78,15 +78,15 @@ public class characterController : MonoBehaviour {
 	public int heart;
 	private int ads_count;
 	public bool GoSuperSu;
-	private float cy;
+	private float camX;
 	public float maxSpeed = 10f;
 	public bool st = true;
 	private bool sound = true;
 	public float jumpForce = 1000f;
 	private bool facingRight = true;
 	public float groundRadius = 0.2f;
-	private bool s = true;
-	private bool jumppp = true;
+	private bool deadSound = true;
+	private bool jumpSound = true;
 	public Vector3 TP = new Vector3(0f, 0f, -3.7f);
 	private Vector3 target = new Vector3(0f, 0f, -2f);
 
@@ -107,7 +107,7 @@ public class characterController : MonoBehaviour {
 		CC = GetComponent<CircleCollider2D>();
 		ImgH = ImgHG.GetComponent<SpriteRenderer>();
 		ImgAue = ImgAueG.GetComponent<SpriteRenderer>();
-		cy = camera1.transform.position.x;
+		camX = camera1.transform.position.x;
 		heart = 3;
 	}
 
@@ -213,9 +213,9 @@ public class characterController : MonoBehaviour {
 			lose = true;
 		}
 		if (lose) {
-			if (s) {
+			if (deadSound) {
 				audioSource.PlayOneShot(dead, 0.5f);
-				s = false;
+				deadSound = false;
 			}
 			anim.SetBool("dead", true);
 			// Sets the pause component's flag on every frame the player has lost.
@@ -229,9 +229,9 @@ public class characterController : MonoBehaviour {
 		}
 		if (grounded) {
 			if (Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.UpArrow) || CnInputManager.GetButtonDown("Jump")) {
-				if (jumppp) {
+				if (jumpSound) {
 					audioSource.PlayOneShot(jump, 1f);
-					jumppp = false;
+					jumpSound = false;
 				}
 				anim.SetBool("jump", true);
 				rb.AddForce(new Vector2(0f, jumpForce));
@@ -562,7 +562,7 @@ public class characterController : MonoBehaviour {
 			kasanie1 = false;
 			anim.SetBool("jump", false);
 			// Landing re-arms the jump sound and clears stun and hurt state.
-			jumppp = true;
+			jumpSound = true;
 		}
 	}
 
