@@ -12,7 +12,7 @@ public class mihail : MonoBehaviour {
     //Rigidbody для передвижения
     private Rigidbody2D rb;
 
-	private	bool er = true;
+	private	bool padSound = true;
 
 	
 
@@ -41,11 +41,11 @@ public class mihail : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D col)
     {
 		if (col.gameObject.name == "mih") {
-			// Launch impulse comes from the pad's own x and y, so each pad sets its own jump; er
-			// is re-armed so the next landing plays the thud.
+			// Launch impulse comes from the pad's own x and y, so each pad sets its own jump;
+			// padSound is re-armed so the next landing plays the thud.
 			rb.AddForce (new Vector2 (col.gameObject.GetComponent<mih> ().x, col.gameObject.GetComponent<mih> ().y));
 			anim.SetBool ("jump1", true);
-			er=true;
+			padSound=true;
 		}
 
     }
@@ -55,12 +55,13 @@ public class mihail : MonoBehaviour {
 		if (col.gameObject.tag == "earth") 
 		{
 			anim.SetBool ("jump1", false);
-			// er makes the thud and shake fire once per launch, not on every touch of the ground.
-			if (er) {
+			// padSound makes the thud and shake fire once per launch, not on every touch of the
+			// ground.
+			if (padSound) {
 				AS.PlayOneShot (pad, 0.5f);
 				time = Time.time;
 				cam.GetComponent<CammShot> ().i = 1;  
-				er = false;
+				padSound = false;
 			}
 		}
 	}
