@@ -6,10 +6,10 @@ using UnityEngine;
 using Xunit;
 
 // Each test builds the example's level and plays lines of input through its own loop.
-public class JobTests {
+public class LevelTests {
 	StringWriter heard = new StringWriter();
 
-	public JobTests () {
+	public LevelTests () {
 		Console.SetOut(heard);
 		Time.timeScale = 1f;
 		PlayerPrefs.SetInt("ads", 0);
